@@ -1,0 +1,102 @@
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+/// <summary>
+/// Movement and gravity each call Move once per frame; input fields are written by Input System
+/// callbacks and read in Update.
+/// </summary>
+[RequireComponent(typeof(CharacterController))]
+[RequireComponent(typeof(Player))]
+public class PlayerMovement : MonoBehaviour
+{
+    private PlayerData data;
+    private CharacterController сontroller;
+    private Vector3 velocity;
+
+    private Vector2 moveInput;
+    private bool runInput;
+    private bool crouchInput;
+
+    private void Start()
+    {
+        data = GetComponent<Player>().GetPlayerData();
+        сontroller = GetComponent<CharacterController>();
+    }
+
+    private void Update()
+    {
+        // Horizontal movement runs before gravity, so isGrounded reflects the gravity Move, which
+        // is the last Move of the frame.
+        Movement();
+        Gravity();
+    }
+
+    // -------------- Inputs -------------- //
+
+    public void OnMove(InputAction.CallbackContext context)
+    {
+        moveInput = context.ReadValue<Vector2>();
+    }
+
+    public void OnRun(InputAction.CallbackContext context)
+    {
+        // True while the action is started or performed, false once it is canceled (button
+        // released).
+        runInput = !context.canceled;
+    }
+
+    public void OnCrouch(InputAction.CallbackContext context)
+    {
+        crouchInput = !context.canceled;
+    }
+
+    public void OnJump(InputAction.CallbackContext context)
+    {
+        // Jumps only when the last Move left the controller grounded; otherwise the press is
+        // ignored.
+        if (!IsGrounded()) return;
+
+        // gravity and gravityJumpMultiplier are both negative by default, so the product under the
+        // root is positive: 1 * -9.81 * -1 = 9.81, giving about 3.13 upward speed.
+        velocity.y = Mathf.Sqrt(data.jumpHeight * data.gravity * data.gravityJumpMultiplier);
+    }
+
+    // -------------- Movements -------------- //
+
+    private void Movement()
+    {
+        Vector3 move = transform.right * moveInput.x + transform.forward * moveInput.y;
+        // Normalizing keeps diagonal input from being faster than straight input; a zero vector
+        // stays zero.
+        move.Normalize();
+
+        сontroller.Move(CalculateSpeed() * Time.deltaTime * move);
+    }
+
+    private void Gravity()
+    {
+        // Vertical velocity keeps accumulating while grounded; it is only reset by a jump.
+        velocity.y += data.gravity * Time.deltaTime;
+        сontroller.Move(velocity * Time.deltaTime);
+    }
+
+    // -------------- Calculators -------------- //
+
+    public bool IsGrounded()
+    {
+        return сontroller.isGrounded;
+    }
+
+    public Vector3 GetVelocity()
+    {
+        return сontroller.velocity;
+    }
+
+    private float CalculateSpeed()
+    {
+        // Run wins over crouch when both are held.
+        if (runInput) return data.runSpeed;
+        if (crouchInput) return data.crouchSpeed;
+        return data.walkSpeed;
+    }
+}
