@@ -9,6 +9,12 @@ public class ItemPlacement
 	public ItemData item;
 }
 
+[System.Serializable]
+public class DayData
+{
+	public List<ItemPlacement> items = new List<ItemPlacement>();
+}
+
 /// <summary>
 /// Scene singleton that spawns the current day's pickups and tracks the bag weight.
 /// </summary>

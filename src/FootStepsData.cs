@@ -19,3 +19,34 @@ public class FootStepsData : ScriptableObject
         return footSteps[0].sounds;
     }
 }
+
+[System.Serializable]
+public class FootSteps
+{
+    public string tag;
+    public AudioClip[] sounds;
+}
+
+[System.Serializable]
+public class FootStepsWalkSpeed
+{
+    public float minCrouch;
+    public float minWalk;
+    public float minRun;
+}
+
+[System.Serializable]
+public class FootStepsAudioVolume
+{
+    public float crouch;
+    public float walk;
+    public float run;
+}
+
+[System.Serializable]
+public class FootStepsAudioLength
+{
+    public float crouch;
+    public float walk;
+    public float run;
+}

@@ -23,9 +23,9 @@ public class PlayerFootsteps : MonoBehaviour
     /// </summary>
     void StartAudioCoroutine(float speed, AudioClip[] clips)
     {
-		WalkSpeed walkSpeed = data.walkSpeed;
-		AudioVolume volume = data.audioVolume;
-		AudioLength length = data.audioLength;
+		FootStepsWalkSpeed walkSpeed = data.walkSpeed;
+		FootStepsAudioVolume volume = data.audioVolume;
+		FootStepsAudioLength length = data.audioLength;
 		
 		if (speed >= walkSpeed.minRun)
 		{

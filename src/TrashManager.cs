@@ -153,6 +153,8 @@ public class TrashManager : MonoBehaviour
 
     public void EndGame()
     {
+		// The ending's dialogue listener would end the next run's first dialogue too.
+		TypingEffect.OnCompleteDialogue.RemoveListener(PlayerStats.EndPhaseAnimationEvent.Invoke);
 		// Clearing Instance lets the next run's TrashManager become the singleton.
 		Destroy(Instance);
         Instance = null;

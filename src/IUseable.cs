@@ -1,0 +1,7 @@
+public interface IUseable
+{
+    string GetMessage();
+    bool CanUse();
+    bool IsHidden();
+    void Use(Player player);
+}

@@ -1,0 +1,6 @@
+public interface IUseableHUD
+{
+    void Show();
+    void Show(string message);
+    void Hide();
+}
