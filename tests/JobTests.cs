@@ -196,6 +196,8 @@ public class JobTests : GameTest
         Do("wait 2");
         Assert.Equal("230", Text("Score"));
         Assert.True(HataManager.BedEnabled);
+        Do("press EndPhase", "wait 0.1");
+        Assert.Single(Trash.isDaySuccess);
         Assert.Equal("HATA", Scene);
     }
 
