@@ -70,7 +70,7 @@ namespace UnityEngine
                 if (ground != null)
                 {
                     transform.position += new Vector3(0, ground.Bounds.max.y - min.y, 0);
-                    hits.Add(new ControllerColliderHit { collider = ground, normal = Vector3.up, moveDirection = motion.normalized, point = transform.position });
+                    hits.Add(new ControllerColliderHit { collider = ground, normal = Vector3.up, moveDirection = motion.normalized });
                 }
             }
             else if (motion.y > 0) isGrounded = false;
@@ -78,7 +78,7 @@ namespace UnityEngine
             foreach (var c in Physics.Solid(this).Where(c => Physics.Overlap(c.Bounds, box) && hits.All(h => h.collider != c)))
             {
                 var away = new Vector3(-motion.x, 0, -motion.z).normalized;
-                hits.Add(new ControllerColliderHit { collider = c, normal = away, moveDirection = motion.normalized, point = c.transform.position });
+                hits.Add(new ControllerColliderHit { collider = c, normal = away, moveDirection = motion.normalized });
             }
             if (movedFrame != Engine.frame) { moved = Vector3.zero; movedFrame = Engine.frame; }
             moved += transform.position - start;
@@ -91,7 +91,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 normal { get; internal set; }
         public Vector3 moveDirection { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public class Rigidbody : Component
@@ -121,7 +120,6 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collider collider { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
     }
 
@@ -226,7 +224,7 @@ namespace UnityEngine
                 if (!body.resting)
                 {
                     var contact = new ContactPoint { point = new Vector3(body.transform.position.x, ground.Bounds.max.y, body.transform.position.z), normal = Vector3.up };
-                    Engine.SendToObject(body.gameObject, "OnCollisionEnter", new Collision { collider = ground, contacts = new[] { contact } });
+                    Engine.SendToObject(body.gameObject, "OnCollisionEnter", new Collision { contacts = new[] { contact } });
                 }
                 body.resting = true;
                 body.velocity = Vector3.zero;

@@ -39,7 +39,7 @@ namespace UnityEngine
     {
         public class Graphic : Behaviour
         {
-            public virtual Color color { get; set; } = Color.white;
+            public Color color { get; set; } = Color.white;
         }
 
         public class Image : Graphic { }

@@ -150,6 +150,9 @@ public class JobTests : GameTest
         Do("press Interact", "wait 0.04");
         Assert.NotNull(Find("tire"));
         Assert.Equal(35, BasaManager.Instance.currentWeight);
+        Turn(180);
+        Do("wait 0.04");
+        Assert.Null(Find("InteractText"));
     }
 
     [Fact]
