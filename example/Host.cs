@@ -139,7 +139,7 @@ public static class Host
                 switch (c)
                 {
                     case TMP_Text text: s.Append($" text \"{text.text.Replace("\n", "\\n")}\" alpha {text.alpha:0.00}"); break;
-                    case Graphic g: s.Append($" alpha {g.color.a:0.00}"); break;
+                    case Graphic g: s.Append($" colour #{ColorUtility.ToHtmlStringRGB(g.color)} alpha {g.color.a:0.00}"); break;
                     case Slider slider: s.Append($" value {slider.value:0.00}"); break;
                     case TMP_Dropdown dropdown: s.Append($" value {dropdown.value}"); break;
                     case Button button when !button.interactable: s.Append(" not interactable"); break;

@@ -215,6 +215,8 @@ namespace UnityEngine
         /// </summary>
         public static float PerlinNoise(float x, float y)
         {
+            // The lattice is shifted off whole numbers, where gradient noise is always one half.
+            (x, y) = (x + 0.31f, y + 0.57f);
             int xi = (int)Math.Floor(x), yi = (int)Math.Floor(y);
             float xf = x - xi, yf = y - yi;
             float Fade(float t) { return t * t * t * (t * (t * 6 - 15) + 10); }
