@@ -62,14 +62,11 @@ namespace UnityEngine
             var hits = new List<ControllerColliderHit>();
             if (motion.y < 0)
             {
-                var (min, max) = Bounds;
-                var ground = Physics.Solid(this).Where(c => Physics.Flat(c.Bounds, min, max))
-                    .Where(c => c.Bounds.max.y <= bottom + 1e-4f && c.Bounds.max.y >= min.y)
-                    .OrderByDescending(c => c.Bounds.max.y).FirstOrDefault();
+                var (ground, top) = Physics.Below(this, Bounds, bottom);
                 isGrounded = ground != null;
                 if (ground != null)
                 {
-                    transform.position += new Vector3(0, ground.Bounds.max.y - min.y, 0);
+                    transform.position += new Vector3(0, top - Bounds.min.y, 0);
                     hits.Add(new ControllerColliderHit { collider = ground, normal = Vector3.up, moveDirection = motion.normalized });
                 }
             }
@@ -144,6 +141,16 @@ namespace UnityEngine
             return Active().Where(c => !c.isTrigger && c.gameObject != self.gameObject && c is not CharacterController);
         }
 
+        /// <summary>
+        /// The highest solid box top under the box that lies between its bottom before a move and after it.
+        /// </summary>
+        internal static (Collider collider, float top) Below(Component self, (Vector3 min, Vector3 max) box, float bottom)
+        {
+            return Solid(self).Select(c => (collider: c, bounds: c.Bounds))
+                .Where(c => Flat(c.bounds, box.min, box.max) && c.bounds.max.y <= bottom + 1e-4f && c.bounds.max.y >= box.min.y - 1e-4f)
+                .Select(c => (c.collider, c.bounds.max.y)).OrderByDescending(c => c.y).FirstOrDefault();
+        }
+
         internal static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b)
         {
             const float e = 1e-4f;
@@ -215,15 +222,12 @@ namespace UnityEngine
                 if (body.resting && body.velocity.y < 0) body.velocity.y = 0;
                 float bottom = box.Bounds.min.y;
                 body.transform.position += body.velocity * dt;
-                var (min, max) = box.Bounds;
-                var ground = body.velocity.y > 0 ? null : Solid(body).Where(c => c.attachedRigidbody != body && Flat(c.Bounds, min, max))
-                    .Where(c => c.Bounds.max.y <= bottom + 1e-4f && c.Bounds.max.y >= min.y - 1e-4f)
-                    .OrderByDescending(c => c.Bounds.max.y).FirstOrDefault();
+                var (ground, top) = body.velocity.y > 0 ? default : Below(body, box.Bounds, bottom);
                 if (ground == null) { body.resting = false; continue; }
-                body.transform.position += new Vector3(0, ground.Bounds.max.y - min.y, 0);
+                body.transform.position += new Vector3(0, top - box.Bounds.min.y, 0);
                 if (!body.resting)
                 {
-                    var contact = new ContactPoint { point = new Vector3(body.transform.position.x, ground.Bounds.max.y, body.transform.position.z), normal = Vector3.up };
+                    var contact = new ContactPoint { point = new Vector3(body.transform.position.x, top, body.transform.position.z), normal = Vector3.up };
                     Engine.SendToObject(body.gameObject, "OnCollisionEnter", new Collision { contacts = new[] { contact } });
                 }
                 body.resting = true;
