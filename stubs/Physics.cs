@@ -236,7 +236,8 @@ namespace UnityEngine
             var movers = Active().Where(c => c is CharacterController || (c.attachedRigidbody != null && !c.isTrigger)).ToList();
             foreach (var trigger in Active().Where(c => c.isTrigger).ToList())
             {
-                var now = movers.Where(m => m.gameObject != trigger.gameObject && Overlap(m.Bounds, trigger.Bounds)).ToHashSet();
+                var area = trigger.Bounds;
+                var now = movers.Where(m => m.gameObject != trigger.gameObject && Overlap(m.Bounds, area)).ToHashSet();
                 overlaps.TryGetValue(trigger, out var before);
                 before ??= new HashSet<Collider>();
                 foreach (var m in now) Engine.SendToObject(trigger.gameObject, before.Contains(m) ? "OnTriggerStay" : "OnTriggerEnter", m);
