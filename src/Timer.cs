@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Scene singleton that counts the collection phase down and ends it at zero, as R does.
+/// Scene singleton that counts the collection phase down and ends it at zero, as pressing R does.
 /// </summary>
 public class Timer : MonoBehaviour
 {
