@@ -7,9 +7,9 @@ public class AcquireItem : UseableBehaviour
 
 	protected virtual void Update()
 	{
-		message = "Вес " + props.weight.ToString() + "кг";
 		if (props)
 		{
+			message = "Вес " + props.weight.ToString() + "кг";
 			// Usable only while the bag still has room, e.g. 30 carried plus a 12 kg item exceeds
 			// 40.
 			canUse = BasaManager.Instance.CanTake(props.weight);

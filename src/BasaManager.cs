@@ -46,6 +46,11 @@ public class BasaManager : MonoBehaviour
 		currentWeight = 0;
 	}
 
+	private void OnDestroy()
+	{
+		PlayerStats.EndPhaseEvent.RemoveListener(EndCollectionPhase);
+	}
+
 	/// <summary>
 	/// TrashManager.currentDay indexes items and is then incremented, so the first visit spawns
 	/// entry 0. Past the end of the list nothing spawns and the counter stays unchanged.

@@ -52,8 +52,11 @@ public class CameraShake : MonoBehaviour
 
     public void StartShake()
     {
-        // Restarting mid-shake captures the shaken position as the new rest position.
-        originalPosition = transform.localPosition;
+        // Restarting mid-shake keeps the rest position captured when the shake began.
+        if (!isShaking)
+        {
+            originalPosition = transform.localPosition;
+        }
         isShaking = true;
         timer = 0f;
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -47,6 +48,12 @@ public class ComponentToggler : MonoBehaviour
 
     public void Toggle(bool state, float delay)
     {
-        Invoke("Toggle", delay);
+        StartCoroutine(ToggleAfter(state, delay));
+    }
+
+    private IEnumerator ToggleAfter(bool state, float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        Toggle(state);
     }
 }

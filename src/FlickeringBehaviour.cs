@@ -44,8 +44,16 @@ public class FlickeringBehaviour : MonoBehaviour
         StartCoroutine(Flickering(flickeringDuration));
     }
 
+    /// <summary>
+    /// A run cut short restores the original values, as a run that ends by itself does.
+    /// </summary>
     public void StopFlickering()
     {
+        if (isFlickering)
+        {
+            RestoreOriginal();
+        }
+
         isFlickering = false;
         StopAllCoroutines();
     }

@@ -11,8 +11,8 @@ public class GrabbableEffectsData : ScriptableObject
     public AudioClip contactAudioClip;
     public AudioClip destroyAudioClip;
     /// <summary>
-    /// This is shared state on a ScriptableObject asset: every object that calls Initialize with
-    /// the same asset replaces this reference, so the last one initialized plays all sounds.
+    /// Set by Initialize; each object initializes its own copy of the asset, so it plays its own
+    /// sounds.
     /// </summary>
     private AudioSource audioSource;
 

@@ -34,8 +34,9 @@ public class GrabbableObject : MonoBehaviour, IGrabbable
         rigidbody = GetComponent<Rigidbody>();
         grabPhysics = GetComponent<GrabPhysics>();
 
-        // Initializes the shared effects asset with this object's transform, so its audio source
-        // ends up under whichever object started last.
+        // Takes its own copy of the shared effects asset, so the audio source it initializes under
+        // this object plays this object's sounds.
+        effectsData = Instantiate(effectsData);
         effectsData.Initialize(transform);
     }
 

@@ -28,6 +28,13 @@ public class HataManager : MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		EndPhaseInput.EndPhaseInputEvent.RemoveListener(RecordResult);
+		PlayerStats.EndPhaseEvent.RemoveListener(EndDecorationPhase);
+		HeartStat.CompleteAnimationEvent.RemoveListener(SetBedEnabled);
+	}
+
 	/// <summary>
 	/// Static, so it outlives scene loads; EndDecorationPhase resets it before leaving.
 	/// </summary>

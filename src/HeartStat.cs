@@ -27,8 +27,8 @@ public class HeartStat : MonoBehaviour
 
 
     /// <summary>
-    /// Static events outlive scenes; the listener added in Awake is never removed, so a reload adds
-    /// another.
+    /// Static events outlive scenes; the listener added in Awake is removed in OnDestroy, so a
+    /// reload leaves no stale one.
     /// </summary>
     public static UnityEvent<int, int> StartAnimationEvent = new ();
     public static UnityEvent CompleteAnimationEvent = new ();
@@ -45,6 +45,11 @@ public class HeartStat : MonoBehaviour
     void Awake() 
     {
         StartAnimationEvent.AddListener(ShowTweenHeart);
+    }
+
+    private void OnDestroy()
+    {
+        StartAnimationEvent.RemoveListener(ShowTweenHeart);
     }
 
     private void RecIconState(bool isEnable) 

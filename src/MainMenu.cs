@@ -34,10 +34,9 @@ public class MainMenu : MonoBehaviour
 		AboutState(false);
 		OptionState(false);
 
-		// Both buses are muted at menu start; saved "music" and "sfx" values are not read back
-		// here.
-		AudioManager.Instance.ChangeVolume(AudioSourceType.SFX, 0f);
-		AudioManager.Instance.ChangeVolume(AudioSourceType.Music, 0f);
+		// Both buses take the saved "music" and "sfx" values, 0 when none was saved.
+		AudioManager.Instance.ChangeVolume(AudioSourceType.SFX, PlayerPrefs.GetFloat("sfx"));
+		AudioManager.Instance.ChangeVolume(AudioSourceType.Music, PlayerPrefs.GetFloat("music"));
 	}
 	public void StartGame() 
 	{
@@ -65,10 +64,10 @@ public class MainMenu : MonoBehaviour
 			// Returns 0 when "sensitivity" was never saved, so the slider starts at zero on a
 			// fresh install.
 			mouseSlider.value = PlayerPrefs.GetFloat("sensitivity");
-			// Setting slider values can fire their change callbacks, which would write these zeros
-			// back to prefs.
-			soundSlider.value = 0f;
-			musicSlider.value = 0f;
+			// Setting slider values can fire their change callbacks, which write the same saved
+			// values back.
+			soundSlider.value = PlayerPrefs.GetFloat("sfx");
+			musicSlider.value = PlayerPrefs.GetFloat("music");
 		}
 
 	}

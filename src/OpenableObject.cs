@@ -39,6 +39,7 @@ public class OpenableObject : UseableBehaviour, IUseable
     bool isOpen = false;
 
     Coroutine animationCoroutine;
+    Coroutine autoCloseCoroutine;
 
     [Header("Overrided Message")]
     [SerializeField] private string openMessage = "";
@@ -46,12 +47,10 @@ public class OpenableObject : UseableBehaviour, IUseable
 
     protected override void Awake()
     {
-        // Closing returns to these values captured in Awake, so the closed pose is the one the
-        // object had at load.
+        // Opening adds to and closing returns to these values captured in Awake, so the closed
+        // pose is the one the object had at load.
         startRotation = transform.localRotation.eulerAngles;
-        // Stored in world space, while opening by position uses local space; CloseByPosition works
-        // in world space too.
-        startPosition = transform.position;
+        startPosition = transform.localPosition;
     }
 
     protected override void Start()
@@ -97,19 +96,20 @@ public class OpenableObject : UseableBehaviour, IUseable
                 break;
         }
 
-        // This replaces the stored handle, so Close cannot stop the opening animation, and later
-        // calls cannot stop it either.
+        // Kept apart from the animation, so Close can stop both.
         if (autoClose)
-            animationCoroutine = StartCoroutine(AutoClose());
+            autoCloseCoroutine = StartCoroutine(AutoClose());
     }
 
     public void Close()
     {
         if (!isOpen) return;
 
-        // Also cancels a pending auto-close timer that is held in this handle.
+        // Also cancels a pending auto-close timer.
         if (animationCoroutine != null)
             StopCoroutine(animationCoroutine);
+        if (autoCloseCoroutine != null)
+            StopCoroutine(autoCloseCoroutine);
 
         switch (openType)
         {
@@ -125,9 +125,9 @@ public class OpenableObject : UseableBehaviour, IUseable
     private IEnumerator OpenByPosition()
     {
         Vector3 startPosition = transform.localPosition;
-        // Moves relative to the current local position; with the defaults one unit along local
+        // Moves relative to the closed local position; with the defaults one unit along local
         // back.
-        Vector3 endPosition = startPosition + positionAmount * direction;
+        Vector3 endPosition = this.startPosition + positionAmount * direction;
         // The state flips and OnOpen fires at the start of the animation, not at its end.
         isOpen = true;
         OnOpen.Invoke();
@@ -148,8 +148,8 @@ public class OpenableObject : UseableBehaviour, IUseable
 
     private IEnumerator OpenByRotation()
     {
-        // Rotation is added to the current angles, not to the closed pose.
-        Vector3 euler = transform.localEulerAngles;
+        // Rotation is added to the closed pose, not to the current angles.
+        Vector3 euler = this.startRotation;
         switch (rotationAxis)
         {
             case Axis.X:
@@ -202,7 +202,7 @@ public class OpenableObject : UseableBehaviour, IUseable
 
     private IEnumerator CloseByPosition()
     {
-        Vector3 startPosition = transform.position;
+        Vector3 startPosition = transform.localPosition;
         Vector3 endPosition = this.startPosition;
         isOpen = false;
         OnClose.Invoke();
@@ -210,12 +210,12 @@ public class OpenableObject : UseableBehaviour, IUseable
         float time = 0;
         while (time < 1)
         {
-            transform.position = Vector3.Lerp(startPosition, endPosition, time);
+            transform.localPosition = Vector3.Lerp(startPosition, endPosition, time);
             yield return null;
             time += Time.deltaTime * speed;
         }
 
-        transform.position = endPosition;
+        transform.localPosition = endPosition;
     }
 
 

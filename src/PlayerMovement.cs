@@ -75,7 +75,9 @@ public class PlayerMovement : MonoBehaviour
 
     private void Gravity()
     {
-        // Vertical velocity keeps accumulating while grounded; it is only reset by a jump.
+        // A grounded fall starts afresh, so stepping off a ledge does not carry the time spent
+        // standing; a jump's upward speed is kept.
+        if (IsGrounded() && velocity.y < 0) velocity.y = 0;
         velocity.y += data.gravity * Time.deltaTime;
         сontroller.Move(velocity * Time.deltaTime);
     }

@@ -72,8 +72,14 @@ public class PlayerStats : MonoBehaviour
             EndPhaseInput.EndPhaseInputEvent.RemoveListener(EndPhaseAnimationEvent.Invoke);
         }
 
-        // Static event; each scene load adds another FadeOut listener.
+        // Static event; OnDestroy removes this FadeOut listener when the scene unloads.
         EndPhaseAnimationEvent.AddListener(FadeOut);
+    }
+
+    private void OnDestroy()
+    {
+        OnStartDialogue.RemoveListener(SendDialogueText);
+        EndPhaseAnimationEvent.RemoveListener(FadeOut);
     }
 
     private void TrashUIState(bool isShow)

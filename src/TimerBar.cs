@@ -29,6 +29,11 @@ public class TimerBar : ProgressBar
         OnTimerChange.AddListener(ChangeValue);
     }
 
+    private void OnDestroy()
+    {
+        OnTimerChange.RemoveListener(ChangeValue);
+    }
+
     /// <summary>
     /// Replaces the base method, so PostChangeValue is not called for the timer.
     /// </summary>

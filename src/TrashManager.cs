@@ -83,6 +83,12 @@ public class TrashManager : MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		PlayerStats.FadeInComplete.RemoveListener(OnFadeIn);
+		PlayerStats.EndPhaseEvent.RemoveListener(EndGame);
+	}
+
 	/// <summary>
 	/// Chooses the lines by scene name; these names must match the scenes loaded elsewhere.
 	/// </summary>
@@ -155,8 +161,9 @@ public class TrashManager : MonoBehaviour
     {
 		// The ending's dialogue listener would end the next run's first dialogue too.
 		TypingEffect.OnCompleteDialogue.RemoveListener(PlayerStats.EndPhaseAnimationEvent.Invoke);
-		// Clearing Instance lets the next run's TrashManager become the singleton.
-		Destroy(Instance);
+		// Clearing Instance lets the next run's TrashManager become the singleton; its kept
+		// GameObject goes with it.
+		Destroy(Instance.gameObject);
         Instance = null;
 		SceneManager.LoadScene("MainMenu");
 	}

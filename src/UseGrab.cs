@@ -56,6 +56,8 @@ public class UseGrab : UseBehaviour
             // The press recorded in OnGrab is used on the next frame the ray hits a grabbable.
             if (inputGrab) Grab(grabbableObject);
         }
+        else
+            useableHUD.Hide();
     }
 
     protected override void OnRaycastMiss()
@@ -78,6 +80,7 @@ public class UseGrab : UseBehaviour
         // Grab is called first so gravity and velocity are cleared before the joint takes the
         // body.
         joint.connectedBody = grabbableObject.GetBody();
+        useableHUD.Hide();
 
         inputDrop = false;
         inputGrab = false;

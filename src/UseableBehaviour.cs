@@ -24,8 +24,9 @@ public class UseableBehaviour : MonoBehaviour, IUseable
 
     protected virtual void Start()
     {
-        // Throws if effectsData is not assigned; every instance sharing the asset redirects its
-        // audio source here.
+        // Throws if effectsData is not assigned; each instance takes its own copy of the asset, so
+        // its sounds play from its own audio source.
+        effectsData = Instantiate(effectsData);
         effectsData.Initialize(transform);
     }
 

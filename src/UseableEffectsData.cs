@@ -13,15 +13,14 @@ public class UseableEffectsData : ScriptableObject
 
     public void Initialize(Transform transform)
     {
-        // Like the grab effects asset, the audio source lives on the asset, so the last object
-        // initialized owns it.
+        // Like the grab effects asset, each object initializes its own copy with its own source.
         audioSource = Instantiate(audioSourcePrefab, transform).GetComponent<AudioSource>();
     }
 
     public void PlaySFX() { PlaySFX(interactAudioClip); }
     public void PlaySFX(AudioClip clip)
     {
-        // Changing the clip on the shared source cuts off any sound that is playing.
+        // Changing the clip on the source cuts off any sound that is playing.
         audioSource.clip = clip;
         audioSource.Play();
     }

@@ -13,6 +13,11 @@ public class WeightBar : ProgressBar
         OnWeightChange.AddListener(ChangeValue);
     }
 
+    private void OnDestroy()
+    {
+        OnWeightChange.RemoveListener(ChangeValue);
+    }
+
     /// <summary>
     /// Plays the pick-up sound on every weight change, including decreases, since this runs for any
     /// new value.

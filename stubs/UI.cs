@@ -19,7 +19,8 @@ namespace UnityEngine
     public class Renderer : Component
     {
         private Material[] slots = new Material[0];
-        public Material[] materials { get { return slots.ToArray(); } set { slots = value.ToArray(); } }
+        public Material[] sharedMaterials { get { return slots.ToArray(); } set { slots = value.ToArray(); } }
+        public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
     }
 
     public class MeshRenderer : Renderer { }

@@ -35,13 +35,16 @@ public class JobTests : GameTest
     [Fact]
     public void OptionsSetTheMixerAndSaveTheSensitivityThatTheLookUses()
     {
-        Do("click Options", "set Music -20", "set Sound -35", "set Mouse 50");
+        Do("click Options", "set Music -20", "set Sound -35", "set Mouse 50", "click Back", "click Options");
         var mixer = AudioManager.Instance.audioMixer;
-        Assert.True(mixer.GetFloat("Music", out var music) && mixer.GetFloat("SFX", out var sfx) && music == -20 && sfx == -35);
+        bool Saved() { return mixer.GetFloat("Music", out var music) && mixer.GetFloat("SFX", out var sfx) && music == -20 && sfx == -35; }
+        Assert.True(Saved());
         Assert.Equal(-20, PlayerPrefs.GetFloat("music"));
         Assert.Equal(-35, PlayerPrefs.GetFloat("sfx"));
         Assert.Equal(50, PlayerPrefs.GetFloat("sensitivity"));
         Do("click Back");
+        GoTo("MainMenu");
+        Assert.True(Saved());
         StartDay();
         Do("look 10 0", "wait 0.1", "look 0 0");
         Assert.Equal(50, Find("Player").transform.eulerAngles.y, 2);
@@ -133,6 +136,10 @@ public class JobTests : GameTest
         Assert.True(player.position.y > 1.2f);
         Do("wait 1");
         Assert.Equal(1, player.position.y, 3);
+        Do("press Run", "move 0 1");
+        Until(() => player.position.y < 1);
+        Do("wait 0.2");
+        Assert.True(player.position.y > 0.5f);
     }
 
     [Fact]
@@ -332,11 +339,18 @@ public class JobTests : GameTest
         Assert.Equal(90, Find("Door").transform.localEulerAngles.y, 2);
         Do("move 0 -1", "wait 0.5", "move 0 0", "wait 1.2");
         Assert.Equal(0, Find("Door").transform.localEulerAngles.y, 2);
+        var toggler = Find("LampToggler").GetComponent<ComponentToggler>();
+        toggler.Toggle(false, 0.1f);
+        toggler.Toggle(false, 0.2f);
+        Do("wait 0.3");
+        Assert.False(Find("Lamp").GetComponent<Light>().enabled);
 
         GoTo("POMOYKA");
         var lamp = Find("StreetLamp").GetComponent<Light>();
         var seen = Enumerable.Range(0, 10).Select(i => { Host.Wait(Host.Frame); return lamp.intensity; }).Distinct();
         Assert.True(seen.Count() > 5 && seen.All(v => v >= 0.2f && v <= 1));
+        lamp.GetComponent<FlickeringLight>().enabled = false;
+        Assert.Equal(1, lamp.intensity);
         Do("wait 5");
         Assert.Single(Engine.objects, o => o.name == "TrashBag" && o.Live);
     }
