@@ -10,7 +10,7 @@ using UnityEngine.InputSystem;
 public class PlayerMovement : MonoBehaviour
 {
     private PlayerData data;
-    private CharacterController сontroller;
+    private CharacterController controller;
     private Vector3 velocity;
 
     private Vector2 moveInput;
@@ -20,7 +20,7 @@ public class PlayerMovement : MonoBehaviour
     private void Start()
     {
         data = GetComponent<Player>().GetPlayerData();
-        сontroller = GetComponent<CharacterController>();
+        controller = GetComponent<CharacterController>();
     }
 
     private void Update()
@@ -70,7 +70,7 @@ public class PlayerMovement : MonoBehaviour
         // stays zero.
         move.Normalize();
 
-        сontroller.Move(CalculateSpeed() * Time.deltaTime * move);
+        controller.Move(CalculateSpeed() * Time.deltaTime * move);
     }
 
     private void Gravity()
@@ -79,19 +79,19 @@ public class PlayerMovement : MonoBehaviour
         // standing; a jump's upward speed is kept.
         if (IsGrounded() && velocity.y < 0) velocity.y = 0;
         velocity.y += data.gravity * Time.deltaTime;
-        сontroller.Move(velocity * Time.deltaTime);
+        controller.Move(velocity * Time.deltaTime);
     }
 
     // -------------- Calculators -------------- //
 
     public bool IsGrounded()
     {
-        return сontroller.isGrounded;
+        return controller.isGrounded;
     }
 
     public Vector3 GetVelocity()
     {
-        return сontroller.velocity;
+        return controller.velocity;
     }
 
     private float CalculateSpeed()
