@@ -77,7 +77,7 @@ public class PlayerFootsteps : MonoBehaviour
 		if (movement.IsGrounded() && hit.normal.y > 0.3f)
 		{
 			// The collider's tag picks the surface clip set.
-			string surface = ((Component)hit.collider).gameObject.tag;
+			string surface = hit.collider.gameObject.tag;
 			StartAudioCoroutine(speed, data.GetClipsByTag(surface));
 		}
 	}
